@@ -69,9 +69,8 @@ namespace AxDIXELDLib
 				throw new AxHost.InvalidActiveXStateException("OpenDriver", AxHost.ActiveXInvokeKind.MethodInvoke);
 			}
 
-			int temp = ocx.OpenDriver(options, workDir);
+			return ocx.OpenDriver(options, workDir);
 
-			return temp;
 		}
 
 		public virtual int CloseDriver()
@@ -81,9 +80,8 @@ namespace AxDIXELDLib
 				throw new AxHost.InvalidActiveXStateException("CloseDriver", AxHost.ActiveXInvokeKind.MethodInvoke);
 			}
 
-			int temp = ocx.CloseDriver();
+			return ocx.CloseDriver();
 
-			return temp;
 		}
 
 		public virtual int GetDriverVersion()
@@ -93,9 +91,8 @@ namespace AxDIXELDLib
 				throw new AxHost.InvalidActiveXStateException("GetDriverVersion", AxHost.ActiveXInvokeKind.MethodInvoke);
 			}
 
-			int temp = ocx.GetDriverVersion();
+			return ocx.GetDriverVersion();
 
-			return temp;
 		}
 
 		public virtual int StoreImage(string szImageStore)
@@ -105,9 +102,8 @@ namespace AxDIXELDLib
 				throw new AxHost.InvalidActiveXStateException("StoreImage", AxHost.ActiveXInvokeKind.MethodInvoke);
 			}
 
-			int temp = ocx.StoreImage(szImageStore);
+			return ocx.StoreImage(szImageStore);
 
-			return temp;
 		}
 
 		public virtual int GetImageSize()
@@ -117,9 +113,8 @@ namespace AxDIXELDLib
 				throw new AxHost.InvalidActiveXStateException("GetImageSize", AxHost.ActiveXInvokeKind.MethodInvoke);
 			}
 
-			int temp = ocx.GetImageSize();
+			return ocx.GetImageSize();
 
-			return temp;
 		}
 
 		public virtual int GetPixelSize()
@@ -129,9 +124,8 @@ namespace AxDIXELDLib
 				throw new AxHost.InvalidActiveXStateException("GetPixelSize", AxHost.ActiveXInvokeKind.MethodInvoke);
 			}
 
-			int temp = ocx.GetPixelSize();
+			return ocx.GetPixelSize();
 
-			return temp;
 		}
 
 		public virtual int GetPixelDepth()
@@ -141,9 +135,8 @@ namespace AxDIXELDLib
 				throw new AxHost.InvalidActiveXStateException("GetPixelDepth", AxHost.ActiveXInvokeKind.MethodInvoke);
 			}
 
-			int temp = ocx.GetPixelDepth();
+			return ocx.GetPixelDepth();
 
-			return temp;
 		}
 
 		/// <summary>
@@ -156,9 +149,8 @@ namespace AxDIXELDLib
 				throw new AxHost.InvalidActiveXStateException("StoreImage16", AxHost.ActiveXInvokeKind.MethodInvoke);
 			}
 
-			int temp = ocx.StoreImage16(szImageStore);
+			return ocx.StoreImage16(szImageStore);
 
-			return temp;
 		}
 
 		public virtual int GetPixelDepth16()
@@ -168,9 +160,8 @@ namespace AxDIXELDLib
 				throw new AxHost.InvalidActiveXStateException("GetPixelDepth16", AxHost.ActiveXInvokeKind.MethodInvoke);
 			}
 
-			int temp = ocx.GetPixelDepth16();
+			return ocx.GetPixelDepth16();
 
-			return temp;
 		}
 
 		public virtual int DiscardImage()
@@ -180,9 +171,8 @@ namespace AxDIXELDLib
 				throw new AxHost.InvalidActiveXStateException("DiscardImage", AxHost.ActiveXInvokeKind.MethodInvoke);
 			}
 
-			int temp = ocx.DiscardImage();
+			return ocx.DiscardImage();
 
-			return temp;
 		}
 
 		public virtual int SetOptions(int options)
@@ -192,9 +182,8 @@ namespace AxDIXELDLib
 				throw new AxHost.InvalidActiveXStateException("SetOptions", AxHost.ActiveXInvokeKind.MethodInvoke);
 			}
 
-			int temp = ocx.SetOptions(options);
+			return ocx.SetOptions(options);
 
-			return temp;
 		}
 
 		public virtual int ResetOptions(int options)
@@ -204,9 +193,8 @@ namespace AxDIXELDLib
 				throw new AxHost.InvalidActiveXStateException("ResetOptions", AxHost.ActiveXInvokeKind.MethodInvoke);
 			}
 
-			int temp = ocx.ResetOptions(options);
+			return ocx.ResetOptions(options);
 
-			return temp;
 		}
 
 		public virtual void DixelDialog()
@@ -227,9 +215,8 @@ namespace AxDIXELDLib
 				throw new AxHost.InvalidActiveXStateException("RestrictHostName", AxHost.ActiveXInvokeKind.MethodInvoke);
 			}
 
-			int temp = ocx.RestrictHostName(hostName);
+			return ocx.RestrictHostName(hostName);
 
-			return temp;
 		}
 
 		/// <summary>
@@ -264,9 +251,8 @@ namespace AxDIXELDLib
 				throw new AxHost.InvalidActiveXStateException("Dormant", AxHost.ActiveXInvokeKind.MethodInvoke);
 			}
 
-			int temp = ocx.Dormant(bOn);
+			return ocx.Dormant(bOn);
 
-			return temp;
 		}
 
 		/// <summary>
@@ -279,9 +265,8 @@ namespace AxDIXELDLib
 				throw new AxHost.InvalidActiveXStateException("SetParameter", AxHost.ActiveXInvokeKind.MethodInvoke);
 			}
 
-			string temp = ocx.SetParameter(szParameter);
+			return ocx.SetParameter(szParameter);
 
-			return temp;
 		}
 
 		public virtual int StoreImage2(string szImageStore, string szFileFormat)
@@ -291,9 +276,8 @@ namespace AxDIXELDLib
 				throw new AxHost.InvalidActiveXStateException("StoreImage2", AxHost.ActiveXInvokeKind.MethodInvoke);
 			}
 
-			int temp = ocx.StoreImage2(szImageStore, szFileFormat);
+			return ocx.StoreImage2(szImageStore, szFileFormat);
 
-			return temp;
 		}
 
 
