@@ -395,14 +395,12 @@ namespace AxDIXELDLib
 		/// </summary>
 		public virtual void ImageExist(string hostName)
 		{
-			_DDixeldEvents_ImageExistEvent e = new _DDixeldEvents_ImageExistEvent(hostName);
-			parent.RaiseOnImageExist(parent, e);
+			parent.RaiseOnImageExist(parent, new _DDixeldEvents_ImageExistEvent(hostName));
 		}
 
 		public virtual void DixleStatus(int lStatus)
 		{
-			_DDixeldEvents_DixleStatusEvent e = new _DDixeldEvents_DixleStatusEvent(lStatus);
-			parent.RaiseOnDixleStatus(parent, e);
+			parent.RaiseOnDixleStatus(parent, new _DDixeldEvents_DixleStatusEvent(lStatus));
 		}
 
 	}
